@@ -41,7 +41,7 @@ namespace GalroFen.Web
         {
             string licenseFolder = FileLocation.LicenseFolder;
             string filename = UniqueID;
-            string fullPathname = Path.Combine(licenseFolder, filename, ".ClsMsg");
+            string fullPathname = Path.Combine(licenseFolder, filename + ".ClsMsg");
             // UniqueID comes from the server reply. A value containing ".." segments or a rooted
             // path would otherwise place the file outside the licence folder.
             if (!IsInsideFolder(licenseFolder, fullPathname))

@@ -193,7 +193,7 @@ namespace GalroFen.Web
             // <TimeZone>xxx</TimeZone>
             // UTC time required
             TimeSpan tmp = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
-            AddParameter("TimeZone", tmp.Minutes.ToString());
+            AddParameter("TimeZone", ((int)tmp.TotalMinutes).ToString());
         }
 
         public void AddGeographicLocationParam()

@@ -143,6 +143,10 @@ namespace GalroFen.Web.LicenseRevoke {
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1586.0")]
+    public delegate void RevokeInitiateCompletedEventHandler(object sender, RevokeInitiateCompletedEventArgs e);
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1586.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class RevokeInitiateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
@@ -163,6 +167,10 @@ namespace GalroFen.Web.LicenseRevoke {
         }
     }
 
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1586.0")]
+    public delegate void RevokeVerifyCompletedEventHandler(object sender, RevokeVerifyCompletedEventArgs e);
+    
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.6.1586.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -42,9 +42,9 @@ namespace GalroFen.StandIn
         }
 
         /// <summary>
-        /// Starts serving on a background thread and returns the listener, which Stop() ends.
+        /// Starts serving on a background thread, which ends with the process.
         /// </summary>
-        public static HttpListener Start(int port)
+        public static void Start(int port)
         {
             HttpListener listener = new HttpListener();
             // A request that reaches this server as a proxy names another host, so the prefix takes
@@ -53,21 +53,9 @@ namespace GalroFen.StandIn
             listener.Start();
             Thread thread = new Thread(() =>
             {
-                while (listener.IsListening)
+                while (true)
                 {
-                    HttpListenerContext context;
-                    try
-                    {
-                        context = listener.GetContext();
-                    }
-                    catch (HttpListenerException)
-                    {
-                        return;
-                    }
-                    catch (ObjectDisposedException)
-                    {
-                        return;
-                    }
+                    HttpListenerContext context = listener.GetContext();
                     if (IPAddress.IsLoopback(context.Request.RemoteEndPoint.Address))
                     {
                         Serve(context);
@@ -80,7 +68,6 @@ namespace GalroFen.StandIn
             });
             thread.IsBackground = true;
             thread.Start();
-            return listener;
         }
 
         private static void Serve(HttpListenerContext context)

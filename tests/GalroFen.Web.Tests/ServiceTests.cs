@@ -101,7 +101,7 @@ public class ServiceTests
         ManualResetEvent done = new ManualResetEvent(false);
         service.ActivateCompleted += (sender, e) => { completed = e; done.Set(); };
 
-        service.ActivateAsync(new WebActivation().GetRequestString().Select(c => (byte)c).ToArray());
+        service.ActivateAsync(System.Text.Encoding.ASCII.GetBytes(new WebActivation().GetRequestString()));
 
         Assert.True(done.WaitOne(TimeSpan.FromSeconds(30)));
         WebActivation reply = new WebActivation();

@@ -640,6 +640,9 @@ namespace GalroFen.Web
         public void ReadRequest(string filepath)
         {
             m_xmlRequestDoc = ReadDocument(filepath);
+            // Later parameters go beneath the nodes of the document just read.
+            m_xmlRequestNode = m_xmlRequestDoc.DocumentElement;
+            m_licenseCodesNode = m_xmlRequestNode.SelectSingleNode("LicenceCodes");
         }
 
         public void SaveResults(string filepath)
@@ -664,9 +667,10 @@ namespace GalroFen.Web
             {
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
-                XmlWriter output = XmlWriter.Create(filepath, settings);
-                document.WriteTo(output);
-                output.Close();
+                using (XmlWriter output = XmlWriter.Create(filepath, settings))
+                {
+                    document.WriteTo(output);
+                }
             }
 
             #region catch
@@ -679,6 +683,8 @@ namespace GalroFen.Web
                     throw new PathTooLongException(e);
                 else if (e is FileLoadException)
                     throw new LoadFileException(e);
+                else
+                    throw new WebRequestException("Unknown failure " + e.Message, e);
             }
             // Xml-related exceptions are picked out so that
             // we can be more explicit when reporting these types of exception

@@ -26,6 +26,7 @@ public class RequestTests
             root.ChildNodes.Cast<XmlNode>().Select(n => n.Name).Where(n => n != "ComputerName"));
         Assert.Equal("1", root["Version"].InnerText);
         Assert.Equal("0", root["Build"].InnerText);
+        Assert.Equal(((int)System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.Now).TotalMinutes).ToString(), root["TimeZone"].InnerText);
         Assert.Equal("owner@customer.example", root["StoredEmailAddress"].InnerText);
         Assert.Equal("Pat Owner", root["StoredContactName"].InnerText);
         Assert.Equal("AB12CD34", root["HDSerialNo"].InnerText);
@@ -57,6 +58,7 @@ public class RequestTests
         string path = Path.GetTempFileName();
         WebQuery query = new WebQuery();
         query.AddExpiryParam(new System.DateTime(2009, 12, 25, 13, 30, 0));
+        query.AddLicenseCodeParam("L1");
         query.SaveRequest(path);
 
         WebQuery read = new WebQuery();
@@ -64,6 +66,10 @@ public class RequestTests
 
         Assert.Equal(query.GetRequestString(), read.GetRequestString());
         Assert.Equal("20091225", Root(read)["Expiry"].InnerText);
+        read.AddLicenseCodeParam("L2");
+        read.AddDongleCodeParam(7);
+        Assert.Equal(new[] { "L1", "L2" }, Root(read).SelectNodes("LicenceCodes/Codes").Cast<XmlNode>().Select(n => n.InnerText));
+        Assert.Equal("7", Root(read)["DongleCode"].InnerText);
         File.Delete(path);
     }
 
@@ -105,5 +111,6 @@ public class RequestTests
         WebActivation activation = new WebActivation();
         Assert.Throws<GalroFen.Web.FileNotFoundException>(() => activation.ReadResults(Path.Combine(Path.GetTempPath(), "no-such-reply.xml")));
         Assert.Throws<ParseXmlException>(() => activation.SetResponseString("<Licensing><Result>"));
+        Assert.Throws<WebRequestException>(() => activation.SaveResults(Path.Combine(Path.GetTempPath(), "no-such-folder", "reply.xml")));
     }
 }

@@ -192,8 +192,8 @@ namespace GalroFen.Web
         {
             // <TimeZone>xxx</TimeZone>
             // UTC time required
-            TimeSpan tmp = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
-            AddParameter("TimeZone", ((int)tmp.TotalMinutes).ToString());
+            TimeSpan utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+            AddParameter("TimeZone", ((int)utcOffset.TotalMinutes).ToString());
         }
 
         public void AddGeographicLocationParam()
@@ -449,9 +449,7 @@ namespace GalroFen.Web
 
         public void AddVMParam(bool isVirtual)
         {
-            string strisVirtual = isVirtual.ToString();
-
-            AddParameter("VM", strisVirtual);
+            AddParameter("VM", isVirtual.ToString());
         }
 
         public void AddServerName(string serverName)
@@ -588,14 +586,12 @@ namespace GalroFen.Web
 
                 byte[] rawResponse = CallRequest(rawRequest);
 
-                System.Text.Encoding enc = System.Text.Encoding.UTF8;
-
                 // Destroy any previous response.
                 m_xmlResponseDoc = new XmlDocument();
                 // The previous response is discarded before parsing. If parsing then fails, the
                 // response is an empty document and GetResult returns -1.
                 m_xmlResponseDoc.XmlResolver = null;
-                string strRawXml = enc.GetString(rawResponse);
+                string strRawXml = Encoding.UTF8.GetString(rawResponse);
 
                 // Parse the XML, placing the contents in the response node
                 m_xmlResponseDoc.LoadXml(strRawXml);
@@ -824,27 +820,27 @@ namespace GalroFen.Web
         internal static string ReformatServerCode(string serverCode)
         {
             // Blank out any minus signs we find.
-            string scaper = serverCode.Replace("-", "");
+            string code = serverCode.Replace("-", "");
 
             // If we don't have 24 characters then don't bother trying to reformat
             // at this point, since this string is invalid. 
 
             // Replace the `-' in the hard coded positions
-            if (scaper.Length == 24)
+            if (code.Length == 24)
             {
                 // Dashes are inserted from the highest position down, so each earlier index still
                 // counts characters of the undashed string. For example,
                 // "AAAABBBBCCCCDDDDEEEEFFFF" becomes "AAAA-BBBB-CCCC-DDDD-EEEE-FFFF". Any length
                 // other than 24 after stripping comes back undashed: "AB-CD" gives "ABCD". A null
                 // code throws at Replace.
-                scaper = scaper.Insert(20, "-");
-                scaper = scaper.Insert(16, "-");
-                scaper = scaper.Insert(12, "-");
-                scaper = scaper.Insert(8, "-");
-                scaper = scaper.Insert(4, "-");
+                code = code.Insert(20, "-");
+                code = code.Insert(16, "-");
+                code = code.Insert(12, "-");
+                code = code.Insert(8, "-");
+                code = code.Insert(4, "-");
             }
 
-            return scaper;
+            return code;
         }
 
         private XmlNode GetResultNode()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Utilities = GalroFen.Utilities.ClsTraceManaged;
 
 namespace GalroFen.Web
 {
@@ -102,13 +101,13 @@ namespace GalroFen.Web
                 // mid-enumeration.
                 string servercode = element.Attributes["Servercode"].InnerText;
 
-                System.Collections.IEnumerator enumerator2 = element.GetEnumerator();
-                while (enumerator2.MoveNext())
+                System.Collections.IEnumerator featureEnumerator = element.GetEnumerator();
+                while (featureEnumerator.MoveNext())
                 {
-                    XmlElement element2 = (XmlElement)enumerator2.Current;
+                    XmlElement featureElement = (XmlElement)featureEnumerator.Current;
 
-                    string name = element2.Attributes["Name"].InnerText;
-                    string version = element2.Attributes["Version"].InnerText;
+                    string name = featureElement.Attributes["Name"].InnerText;
+                    string version = featureElement.Attributes["Version"].InnerText;
 
                     FeatureData feature = new FeatureData(servercode, name, version);
                     yield return feature;

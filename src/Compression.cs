@@ -49,7 +49,7 @@ namespace GalroFen.Web
 				{
 					if (Int32.TryParse(featureCodes[idx], out prevCodeVal))
 					{
-						res = string.Format("{0}{1}", prevCodeVal.ToString(), HEADER_SEPARATOR);
+						res = string.Format("{0}{1}", prevCodeVal, HEADER_SEPARATOR);
 						seedRetrieved = true;
 					}
 				}
@@ -62,11 +62,11 @@ namespace GalroFen.Web
 						// throw, so every delta is at least 1.
 						if (prevCodeVal > curCodeVal)
 						{
-							throw new Exception(string.Format("The input sequence is not in ascending numerical order, element {0}, num={1}", idx.ToString(), prevCodeVal.ToString()));
+							throw new Exception(string.Format("The input sequence is not in ascending numerical order, element {0}, num={1}", idx, prevCodeVal));
 						}
 						else if (prevCodeVal == curCodeVal)
 						{
-							throw new Exception(string.Format("The input sequence should not contain a duplicate, element {0}, num={1}", idx.ToString(), prevCodeVal.ToString()));
+							throw new Exception(string.Format("The input sequence should not contain a duplicate, element {0}, num={1}", idx, prevCodeVal));
 						}
 						
 						int delta = curCodeVal - prevCodeVal;
@@ -144,7 +144,7 @@ namespace GalroFen.Web
 
 			if (!foundHeaderSeparator)
 			{
-				throw new Exception(string.Format("No HEADER_SEPARATOR found", valSeed));
+				throw new Exception("No HEADER_SEPARATOR found");
 			}
 
 			int seedVal;
@@ -175,7 +175,7 @@ namespace GalroFen.Web
 					}
 					if (idx + 1 >= compressedCodes.Length)
 					{
-						throw new Exception(string.Format("Missing (extends quantity) in MULTIPLE_EXTEND_CHAR pair as end of string"));
+						throw new Exception("Missing (extends quantity) in MULTIPLE_EXTEND_CHAR pair as end of string");
 					}
 
 					// lookup 'extends quantity' as the next char

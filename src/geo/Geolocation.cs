@@ -92,7 +92,7 @@ namespace GalroFen.Web.geo
             {
                 case 2484:
                     return 14;
-                case var @case when @case < 2484:
+                case var _ when freq < 2484:
                     return (freq - 2407) / 5;
                 default:
                     return freq / 5 - 1000;
@@ -120,9 +120,9 @@ namespace GalroFen.Web.geo
         {
             string macAddress = "";
             // Bytes become uppercase hex pairs joined by colons, so {0x0A, 0xFF} gives "0A:FF".
-            for (int i = 0, loopTo = bytes.Length - 1; i <= loopTo; i++)
+            for (int i = 0; i < bytes.Length; i++)
             {
-                macAddress += string.Format("{0}", bytes[i].ToString("X2"));
+                macAddress += bytes[i].ToString("X2");
                 if (i != bytes.Length - 1)
                     macAddress += ":";
             }
